@@ -96,6 +96,14 @@ namespace Microsoft.Dynamics.Ax.Xpp
         }
 
         /// <summary>
+        /// Gets when the handler is called.
+        /// </summary>
+        public XppEventHandlerCalledWhen getCalledWhen()
+        {
+            return calledWhen;
+        }
+
+        /// <summary>
         /// Sets when the handler is called.
         /// </summary>
         public void setCalledWhen(XppEventHandlerCalledWhen value)

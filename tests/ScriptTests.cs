@@ -1,7 +1,9 @@
 namespace Tests
 {
     using Dynamics.AX.Application;
+    using Microsoft.Dynamics.Ax.Xpp;
     using System;
+    using System.Collections.Generic;
     using System.IO;
     using Xunit;
     using static Dynamics.AX.Application.LACCustomScript_EnableValidStorageConnectionString;
@@ -49,6 +51,73 @@ namespace Tests
 
             Assert.Equal(Line + " is already enabled." + Environment.NewLine, run(new Args()));
             Assert.Equal(rows, File.ReadAllLines(table));
+        }
+
+        /// <summary>
+        /// J2: the pre handler may replace <c>_args</c>; the post handler gets it with calledWhen Post, also alone.
+        /// </summary>
+        [Fact]
+        public void mainRaisesPreAndPostEvents()
+        {
+            Args given = new Args();
+            Args replaced = new Args();
+            List<object> seen = new List<object>();
+            try
+            {
+                LACCustomScript_EnableValidStorageConnectionStringFuncBeforeMainEvent = handlerArgs =>
+                {
+                    seen.Add(handlerArgs.getArg("_args"));
+                    handlerArgs.setArg("_args", replaced);
+                };
+                LACCustomScript_EnableValidStorageConnectionStringFuncAfterMainEvent = handlerArgs =>
+                {
+                    seen.Add(handlerArgs.getArg("_args"));
+                    seen.Add(handlerArgs.getCalledWhen());
+                };
+                Assert.Contains(Line, run(given));
+                Assert.Equal(new object[] { given, replaced, XppEventHandlerCalledWhen.Post }, seen);
+
+                seen.Clear();
+                LACCustomScript_EnableValidStorageConnectionStringFuncBeforeMainEvent = null;
+                Assert.Contains(Line, run(given));
+                Assert.Equal(new object[] { given, XppEventHandlerCalledWhen.Post }, seen);
+            }
+            finally
+            {
+                LACCustomScript_EnableValidStorageConnectionStringFuncBeforeMainEvent = null;
+                LACCustomScript_EnableValidStorageConnectionStringFuncAfterMainEvent = null;
+            }
+        }
+
+        /// <summary>
+        /// J3: the chain of command wraps main in order, the last link reaching the body, and the invoke stack is cleared.
+        /// </summary>
+        [Fact]
+        public void mainRunsTheChainOfCommand()
+        {
+            List<SignatureFor_main1> chain = LACCustomScript_EnableValidStorageConnectionStringCoCHelper.mainList;
+            List<string> calls = new List<string>();
+            chain.Add(args =>
+            {
+                calls.Add("first");
+                LACCustomScript_EnableValidStorageConnectionStringCoCHelper.callNextInChain0(null, args);
+            });
+            chain.Add(args =>
+            {
+                calls.Add("second");
+                LACCustomScript_EnableValidStorageConnectionStringCoCHelper.callNextInChain0(null, args);
+                calls.Add("second done");
+            });
+            try
+            {
+                Assert.Equal(Line + " - Registered and enabled." + Environment.NewLine, run(new Args()));
+                Assert.Equal(new[] { "first", "second", "second done" }, calls);
+                Assert.Null(InvokeMainList);
+            }
+            finally
+            {
+                chain.Clear();
+            }
         }
     }
 }
