@@ -179,7 +179,12 @@ namespace Microsoft.Dynamics.Ax.Xpp
                 throw new NotSupportedException("Operator " + op + " is not in this stand-in.");
             }
 
-            return new xppNode(row => left.evaluate(row) is string text ? string.Equals(text, right.evaluate(row) as string, StringComparison.OrdinalIgnoreCase) : Equals(left.evaluate(row), right.evaluate(row)));
+            return new xppNode(row => equal(left.evaluate(row), right.evaluate(row)));
+        }
+
+        private static bool equal(object a, object b)
+        {
+            return a is string text ? string.Equals(text, b as string, StringComparison.OrdinalIgnoreCase) : Equals(a, b);
         }
 
         /// <summary>
