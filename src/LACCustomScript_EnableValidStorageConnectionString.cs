@@ -236,18 +236,15 @@ namespace Dynamics.AX.Application
             public static void callNextInChain0(LACCustomScript_EnableValidStorageConnectionString instance, Args arg0)
             {
                 Stack<int> LACCustomScript_EnableValidStorageConnectionStringInvokeMainList = LACCustomScript_EnableValidStorageConnectionString.InvokeMainList;
-                var LACCustomScript_EnableValidStorageConnectionStringInvokeList = LACCustomScript_EnableValidStorageConnectionStringInvokeMainList;
-                if (LACCustomScript_EnableValidStorageConnectionStringInvokeMainList != null && mainList != null && LACCustomScript_EnableValidStorageConnectionStringInvokeList.Count != 0)
+                if (LACCustomScript_EnableValidStorageConnectionStringInvokeMainList != null && mainList != null && LACCustomScript_EnableValidStorageConnectionStringInvokeMainList.Count != 0)
                 {
-                    int CallNextInChainNext = LACCustomScript_EnableValidStorageConnectionStringInvokeList.Peek();
+                    int CallNextInChainNext = LACCustomScript_EnableValidStorageConnectionStringInvokeMainList.Peek();
                     if (CallNextInChainNext < mainList.Count)
                     {
                         SignatureFor_main1 CallNextInChainPreHandler = mainList[CallNextInChainNext];
-                        Args localArgs = arg0;
-                        var CallNextInChainInvokeMainList = LACCustomScript_EnableValidStorageConnectionStringInvokeList;
-                        CallNextInChainInvokeMainList.Pop();
-                        CallNextInChainInvokeMainList.Push(CallNextInChainNext + 1);
-                        CallNextInChainPreHandler(localArgs);
+                        LACCustomScript_EnableValidStorageConnectionStringInvokeMainList.Pop();
+                        LACCustomScript_EnableValidStorageConnectionStringInvokeMainList.Push(CallNextInChainNext + 1);
+                        CallNextInChainPreHandler(arg0);
                         return;
                     }
                 }
