@@ -130,13 +130,11 @@ namespace Dynamics.AX.Application
                     {
                         if (flight.Enabled == NoYes.No)
                         { 
-                            // 048*** ttsbegin
                             PredefinedFunctions.ttsbegin();
                             flight.selectForUpdate(true);
                             flight.Enabled = NoYes.Yes;
                             flight.Update();
                             Global.info(PredefinedFunctions.strfmt("Flight (SYSFlighting) feature \"%1\" - Enabled.", name));
-                            // 048*** ttscommit
                             PredefinedFunctions.ttscommit();
                         }
                         else
@@ -146,14 +144,12 @@ namespace Dynamics.AX.Application
                     }
                     else
                     {
-                        // 048*** ttsbegin
                         PredefinedFunctions.ttsbegin();
                         flight.FlightName = EdtHelper.GetEdtStringTruncated(name, "SysFlightName");
                         flight.Enabled = NoYes.Yes;
                         flight.FlightServiceID = 12719367;
                         flight.Insert();
                         Global.info(PredefinedFunctions.strfmt("Flight (SYSFlighting) feature \"%1\" - Registered and enabled.", name));
-                        // 048*** ttscommit
                         PredefinedFunctions.ttscommit();
                     }
                 }
