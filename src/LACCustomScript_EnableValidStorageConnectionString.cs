@@ -122,14 +122,13 @@ namespace Dynamics.AX.Application
                     flight.Find(flight.__tablehandle());
                     flight.FirstOnly();
                     PredefinedFunctions.Where(PredefinedFunctions.newBinNode(PredefinedFunctions.newFieldExpr(flight, SysFlighting.__k_FlightName_ID),
-
                         new valueNode(name), 18), flight);
                     flight.EndFind();
 
                     if (TrueFalseHelper.TrueFalse(flight.RecId))
                     {
                         if (flight.Enabled == NoYes.No)
-                        { 
+                        {
                             PredefinedFunctions.ttsbegin();
                             flight.selectForUpdate(true);
                             flight.Enabled = NoYes.Yes;
