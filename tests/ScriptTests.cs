@@ -36,7 +36,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// J1: the flight is registered, enabled, or reported enabled, and only its row is touched.
+        /// The flight is registered, enabled, or reported enabled, and only its row is touched.
         /// </summary>
         [Fact]
         public void mainRegistersOrEnablesTheFlight()
@@ -54,7 +54,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// J2: the pre handler may replace <c>_args</c>; the post handler gets it with calledWhen Post, also alone.
+        /// The pre handler may replace <c>_args</c>; the post handler gets it with calledWhen Post, also alone.
         /// </summary>
         [Fact]
         public void mainRaisesPreAndPostEvents()
@@ -90,7 +90,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// J3: the chain of command wraps main in order, the last link reaching the body, and the invoke stack is cleared.
+        /// The chain of command wraps main in order, the last link reaching the body, and the invoke stack is cleared.
         /// </summary>
         [Fact]
         public void mainRunsTheChainOfCommand()
